@@ -1,0 +1,4 @@
+namespace LANBERO.Infrastructure.Emails.Handler;
+public class EmptyClass
+{
+}

@@ -1,0 +1,4 @@
+namespace LANBERO.Infrastructure.Emails.Models;
+public class EmptyClass
+{
+}

@@ -1,0 +1,3 @@
+namespace LANBERO.Infrastructure.PushNotification.Contexts;
+
+public class NotificationFilter;
