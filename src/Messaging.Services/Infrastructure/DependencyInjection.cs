@@ -13,6 +13,7 @@ public static class DependencyInjection
         services.AddScoped<ISendGridConfig, SendGridConfig>();
 
         services.AddSingleton<OneSignalService>();
+        services.AddHttpClient();
         return services;
     }
 }

@@ -1,0 +1,7 @@
+namespace Messaging.Services;
+
+/// <summary>The service that carries a message.</summary>
+public enum MessageService
+{
+    SendGrid
+}
