@@ -1,7 +1,6 @@
 // What the stand-ins for the web APIs share: one POST path, an Authorization header with the one key,
 // a JSON body that the API checks and keeps; anything else is not found.
 using System.Net;
-using System.Text;
 using System.Text.Json.Nodes;
 
 namespace Stubs;
@@ -27,7 +26,7 @@ public abstract class WebApi(string path, string authorization) : HttpMessageHan
         JsonNode? body = request.Content is null ? null : JsonNode.Parse(await request.Content.ReadAsStringAsync(cancellationToken));
         if (body is null || !Accepts(body))
         {
-            return new(HttpStatusCode.BadRequest) { Content = new StringContent("{\"errors\":[\"invalid request\"]}", Encoding.UTF8, "application/json") };
+            return new(HttpStatusCode.BadRequest);
         }
 
         return Accepted(body);
