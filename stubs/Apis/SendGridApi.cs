@@ -13,13 +13,13 @@ public class SendGridApi(string apiKey) : WebApi("/v3/mail/send", "Bearer " + ap
     {
         static bool Given(JsonNode? node) => !string.IsNullOrWhiteSpace(node?.GetValue<string>());
 
-        JsonArray personalizations = mail["personalizations"]?.AsArray() ?? new();
+        bool subject = Given(mail["subject"]);
         return Given(mail["from"]?["email"])
             && mail["content"]?.AsArray().Count > 0
-            && personalizations.Count > 0
-            && personalizations.All(x => (Given(mail["subject"]) || Given(x?["subject"]))
-                && x?["to"]?.AsArray().Count > 0
-                && x["to"]!.AsArray().All(to => to?["email"]?.GetValue<string>().Contains('@') == true));
+            && mail["personalizations"]?.AsArray() is { Count: > 0 } personalizations
+            && personalizations.All(x => (subject || Given(x?["subject"]))
+                && x?["to"]?.AsArray() is { Count: > 0 } recipients
+                && recipients.All(to => to?["email"]?.GetValue<string>().Contains('@') == true));
     }
 
     protected override HttpResponseMessage Accepted(JsonNode mail)
