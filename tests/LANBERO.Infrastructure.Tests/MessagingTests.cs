@@ -69,7 +69,7 @@ public class MessagingTests
         {
             AppId = "app-1",
             Contents = new() { ["en"] = "Match starts" },
-            Filters = [new TagFilter { Relation = ">", Key = "level", Value = "10" }, new OperatorFilter { Operator = "OR" }]
+            Filters = [new TagFilter { Relation = ">", Key = "level", Value = "10" }, new OperatorFilter { Operator = "OR" }, new TagFilter { Key = "team", Value = "red" }]
         };
 
         await service.SendNotification(notification, "os-key");
@@ -81,5 +81,7 @@ public class MessagingTests
         Assert.Equal("level", sent["filters"]![0]!["key"]!.GetValue<string>());
         Assert.Equal("10", sent["filters"]![0]!["value"]!.GetValue<string>());
         Assert.Equal("OR", sent["filters"]![1]!["operator"]!.GetValue<string>());
+        Assert.Equal("team", sent["filters"]![2]!["key"]!.GetValue<string>());
+        Assert.Equal("=", sent["filters"]![2]!["relation"]?.GetValue<string>());
     }
 }

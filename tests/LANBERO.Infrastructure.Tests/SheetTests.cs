@@ -74,7 +74,12 @@ public class SheetTests : IDisposable
     public async Task OpenFileAndFastReaderGiveTheSameRows()
     {
         string path = Sheet();
-        string[] expected = ["Name=Ann,Level=7", "Name=Bob,Level=12", "Name=Cid"];
+        using (XLWorkbook workbook = new(path))
+        {
+            workbook.Worksheet(1).Cell(3, 3).Value = "late";
+            workbook.Save();
+        }
+        string[] expected = ["Name=Ann,Level=7", "Name=Bob,Level=12,=late", "Name=Cid"];
         List<string> streamed = new();
 
         using (FileStream stream = File.OpenRead(path))
@@ -88,7 +93,7 @@ public class SheetTests : IDisposable
             streamed.Add($"{number}:{Row(row)}");
             return Task.FromResult("");
         }, 2));
-        Assert.Equal(["3:Name=Bob,Level=12", "4:Name=Cid"], streamed);
+        Assert.Equal(["3:Name=Bob,Level=12,=late", "4:Name=Cid"], streamed);
     }
 
     [Fact]

@@ -49,7 +49,7 @@ public class ExcelFastReader
             
             foreach (Row? row in rows)
             { 
-                FileRowItem[] items = row.Cells.Select(x => FileRowItem.Create( x.CellValue??"", headerLookup[x.ColumnName])).ToArray();
+                FileRowItem[] items = row.Cells.Select(x => FileRowItem.Create( x.CellValue??"", headerLookup.GetValueOrDefault(x.ColumnName, ""))).ToArray();
                 if (handler is not null)
                 {
                     processed += 1;

@@ -5,13 +5,13 @@ namespace LANBERO.Infrastructure.PushNotification.Contexts;
 public class TagFilter : NotificationFilter
 {
     [JsonPropertyName("relation")]
-    public string Relation { get; set; }
+    public string Relation { get; set; } = "=";
 
     [JsonPropertyName("field")]
     public string Filed { get; } = "tag";
 
     [JsonPropertyName("key")]
-    public string Key { get; set; } = "=";
+    public string Key { get; set; }
 
     [JsonPropertyName("value")]
     public string Value { get; set; }
