@@ -8,7 +8,7 @@ public class TagFilter : NotificationFilter
     public string Relation { get; set; } = "=";
 
     [JsonPropertyName("field")]
-    public string Filed { get; } = "tag";
+    public string Field { get; } = "tag";
 
     [JsonPropertyName("key")]
     public string Key { get; set; }
