@@ -11,7 +11,7 @@ public class EmailSender(ISendGridConfig config, IHttpClientFactory httpClientFa
     {
         static string Given(string? value, string setting) => string.IsNullOrWhiteSpace(value) ? setting : value;
 
-        EmailMessageContext2 message = new()
+        EmailMessageContext message = new()
         {
             Recipient = Given(context.Recipient, config.DefaultRecipient),
             RecipientName = context.RecipientName,

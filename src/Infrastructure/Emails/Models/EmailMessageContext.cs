@@ -1,5 +1,5 @@
 namespace LANBERO.Infrastructure.Emails.Models;
-public class EmailMessageContext2
+public class EmailMessageContext
 {
     public required string Recipient { get; set; }
     public required string RecipientName { get; set; }
