@@ -18,16 +18,12 @@ public class ExcelFastReader
             return headers;
         }
 
-        Dictionary<ColumnName, string>? ret = null;
-
         using (Workbook workbook = XlsxReader.OpenWorkbook(path))
         {
             Worksheet worksheet = workbook.Worksheets.First();
             using var rowReader = worksheet.WorksheetReader;
-            ret = ReadHeader(rowReader.First());
+            return ReadHeader(rowReader.First());
         }
-
-        return ret;
     }
 
     public static async Task<bool> ProcessFile(string path,
